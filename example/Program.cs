@@ -28,8 +28,12 @@ public class Host
 
     private int Quadro;
 
+    // The attack areas of the controller; a touch reaches the player only through an enabled one.
+    private readonly string[] Areas;
+
     public Host(string controller)
     {
+        Areas = controller == "Personagem" ? new[] { "areaAtaqueEsquerda", "areaAtaqueDireita" } : new[] { "areaAtaque" };
         foreach (string tag in new[] { "areaAtaqueEsquerda", "areaAtaqueDireita", "areaAtaque" })
         {
             Objects[tag] = new GameObject { tag = tag };
@@ -78,7 +82,7 @@ public class Host
                     Player.GetComponent<Animator>().Play(valor);
                     break;
                 case "touch":
-                    if (Objeto(valor))
+                    if (Objeto(valor) && Array.Exists(Areas, area => Objects[area].GetComponent<Collider2D>().enabled))
                     {
                         Player.SendMessage("OnTriggerStay2D", Objeto(valor).GetComponent<Collider2D>());
                     }

@@ -102,11 +102,15 @@ public class Personagem : MonoBehaviour
             AnimatorPersonagem.SetBool("andando", false);
             AnimatorPersonagem.SetBool("estaAtacando", true);
         }
-        // The flag drops as soon as the animator reports the attack state, so enemies are only
-        // destroyed during the frames between the key press and that state being reached.
+        // The animator flag drops as soon as the animator reports the attack state, but the attack
+        // stays armed until that state is left with the flag down, so enemies are destroyed
+        // during the whole attack animation.
         if ((AnimatorPersonagem.GetCurrentAnimatorStateInfo(0).IsName("atacando")))
         {
             AnimatorPersonagem.SetBool("estaAtacando", false);
+        }
+        else if (!AnimatorPersonagem.GetBool("estaAtacando"))
+        {
             EstaAtacando = false;
         }
     }

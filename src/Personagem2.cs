@@ -93,11 +93,14 @@ public class Personagem2 : MonoBehaviour {
             EstaAtacando = true;
             AnimatorPersonagem.SetBool("estaAtacando", true);
         }
-        // Same rule as the attack flag: it stays true only until the animator enters the
-        // "atacando" state.
+        // Same rule as the other controller: the animator flag drops when the "atacando" state is
+        // entered, and the attack stays armed until that state is left with the flag down.
         if ((AnimatorPersonagem.GetCurrentAnimatorStateInfo(0).IsName("atacando")))
         {
             AnimatorPersonagem.SetBool("estaAtacando", false);
+        }
+        else if (!AnimatorPersonagem.GetBool("estaAtacando"))
+        {
             EstaAtacando = false;
         }
         
@@ -141,10 +144,9 @@ public class Personagem2 : MonoBehaviour {
         if (DirecaoHorizontal > 0)
         {
 
-            // Only the right-facing branch disables this collider, and nothing here enables it
-            // again, so after first moving right the area stays disabled.
+            // The one area follows the facing side, so its collider stays enabled.
             PolygonCollider2D Ataque = GameObject.FindGameObjectWithTag("areaAtaque").GetComponent<PolygonCollider2D>();
-            Ataque.enabled = false;
+            Ataque.enabled = true;
             PersonagemSpriteRender.flipX = false;
 
             GameObject circuloAtaque = GameObject.FindGameObjectWithTag("areaAtaque");

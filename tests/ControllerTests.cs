@@ -103,7 +103,8 @@ public class ControllerTests : IDisposable
         Host = new Host("Personagem");
         Host.Frame("shift");
         Assert.True(Animador.GetBool("estaAtacando"));
-        Host.Frame("touch=inimigo");
+        Host.Frame("shift state=atacando");
+        Host.Frame("shift touch=inimigo");
         float tocado = Time.time;
 
         GameObject inimigo = Host.Objects["inimigo"];
@@ -123,6 +124,7 @@ public class ControllerTests : IDisposable
         Host.Frame("touch=parede");
         Host.Frame("state=atacando");
         Assert.False(Animador.GetBool("estaAtacando"));
+        Host.Frame("state=parado");
         Host.Frame("touch=inimigo");
 
         Time.time += 1;
@@ -152,14 +154,14 @@ public class ControllerTests : IDisposable
         Host.Frame("h=1");
         Assert.Equal(3.456f, area.transform.position.x, 0.0001f);
         Assert.Equal(1, area.transform.position.y);
-        Assert.False(area.GetComponent<PolygonCollider2D>().enabled);
+        Assert.True(area.GetComponent<PolygonCollider2D>().enabled);
         Assert.False(Host.Player.GetComponent<SpriteRenderer>().flipX);
         Assert.Equal(5, Velocidade.x);
 
         Host.Frame("h=-1");
         Assert.Equal(0.544f, area.transform.position.x, 0.0001f);
         Assert.True(Host.Player.GetComponent<SpriteRenderer>().flipX);
-        Assert.False(area.GetComponent<PolygonCollider2D>().enabled);
+        Assert.True(area.GetComponent<PolygonCollider2D>().enabled);
     }
 
     [Fact]
@@ -169,7 +171,8 @@ public class ControllerTests : IDisposable
         Host.Frame("touch=inimigo");
         Assert.True(Host.Objects["inimigo"]);
 
-        Host.Frame("shift");
+        Host.Frame("h=1 shift");
+        Host.Frame("shift state=atacando");
         Host.Frame("touch=inimigo");
         Assert.False(Host.Objects["inimigo"]);
         Assert.Contains("tocou: inimigo", Saida.ToString());
