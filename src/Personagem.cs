@@ -116,10 +116,10 @@ public class Personagem : MonoBehaviour
     }
     private void PuloDuplo()
     {
-        bool ateQuantoPula = Input.GetButtonDown("Jump");
+        bool apertaPular = Input.GetButtonDown("Jump");
         // Two jumps are allowed until OnCollisionEnter2D resets the counter; with no reset a third
         // press does nothing.
-        if (ateQuantoPula && ContadorPulos < 2)
+        if (apertaPular && ContadorPulos < 2)
         {
             AnimatorPersonagem.SetBool("parado", false);
             AnimatorPersonagem.SetBool("estaPulando", true);

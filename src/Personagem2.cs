@@ -125,8 +125,8 @@ public class Personagem2 : MonoBehaviour {
     }
     private void PuloDuplo()
     {
-        bool ateQuantoPula = Input.GetButtonDown("Jump");
-        if(ateQuantoPula && ContadorPulos < 2)
+        bool apertaPular = Input.GetButtonDown("Jump");
+        if(apertaPular && ContadorPulos < 2)
         {
             ContadorPulos += 1;
             Vx = CorpoRigido.velocity.x; //mantem a velocidade lateral
